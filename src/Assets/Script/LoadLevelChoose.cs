@@ -7,7 +7,6 @@ public class LoadLevelChoose : MonoBehaviour {
     public GameObject myHint;
 	// Use this for initialization
 	void Start () {
-        PlayerPrefs.SetInt("Level",0);
         currentLevel = (PlayerPrefs.GetInt("Level"));
         if(myLevel == currentLevel)
         {

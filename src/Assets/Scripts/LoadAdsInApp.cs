@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Xml;
 
 public class LoadAdsInApp : MonoBehaviour {
 
@@ -31,6 +32,11 @@ public class LoadAdsInApp : MonoBehaviour {
 	{
 	}
 
+	void Start()
+	{
+		RequestFromServer ();
+	}
+
 	public void RequestFromServer()
 	{
 		WWW www = new WWW(LinkServer);
@@ -46,6 +52,13 @@ public class LoadAdsInApp : MonoBehaviour {
 		if (www.error == null)
 		{
 			JsonData = www.text.ToString();
+
+			XmlDocument doc = new XmlDocument();
+			doc.XmlResolver = null;
+			doc.LoadXml(JsonData);
+
+			ParseDataServer (doc.ChildNodes[1].ChildNodes[0].InnerText, doc.ChildNodes[1].ChildNodes[1].InnerText);
+			ParseDataServerEnd (doc.ChildNodes[1].ChildNodes[0].InnerText, doc.ChildNodes[1].ChildNodes[1].InnerText);
 		}
 	}	
 	

@@ -11,6 +11,9 @@ public class LoadingScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		sr = GetComponent<SpriteRenderer> ();
+		tempSprite = sr.sprite;
+		StartCoroutine (CallTimeCount ());
 	}
 	
 	// Update is called once per frame
