@@ -75,7 +75,7 @@ public class EffectTests : SceneTest
         Add<ThinkP1>(bubble);
         var next = Add<MoveNext>(soup, m => m.buttonSound = EngineHost.Clip("pop", 1));
         Add<MoveNext>(cake);
-        Play(menu, soup, cake, bubble);
+        Play(menu, bubble);
         Tap(-1, 0);
         Assert.Contains("pop", Shots());
         Assert.False(cake.GetComponent<Collider2D>().enabled);

@@ -16,12 +16,12 @@ public abstract class SceneTest
         camera.transform.position = new Vector3(0, 0, -10);
     }
 
-    /// <summary>An inactive object at (x, y), with a sprite and, when asked, a collider of the given size.</summary>
+    /// <summary>An object at (x, y), inactive unless a child, with a sprite and, when asked, a collider of the given size.</summary>
     protected static GameObject Obj(string name, float x = 0, float y = 0, Transform parent = null, float box = 0)
     {
         var go = new GameObject(name);
-        go.SetActive(false);
-        if (parent != null) go.transform.parent = parent;
+        if (parent == null) go.SetActive(false);
+        else go.transform.parent = parent;
         go.transform.position = new Vector3(x, y, 0);
         go.AddComponent<SpriteRenderer>().sprite = Sprite(name);
         if (box > 0) go.AddComponent<BoxCollider2D>().size = new Vector2(box, box);
