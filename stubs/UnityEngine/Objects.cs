@@ -121,8 +121,6 @@ namespace UnityEngine
         public Collider2D collider2D => gameObject.collider2D;
         public Renderer renderer => gameObject.renderer;
         public Camera camera => gameObject.camera;
-        public void SendMessage(string method, SendMessageOptions options) => gameObject.SendMessage(method, options);
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(method, value, options);
         internal virtual Component Copy()
         {
             var c = (Component)MemberwiseClone();
