@@ -43,11 +43,12 @@ public class ChainTests : SceneTest
     [Fact]
     public void EachConditionStartsItsChain()
     {
-        GameObject[] flags = new GameObject[9];
+        GameObject[] flags = new GameObject[10];
         for (int i = 0; i < flags.Length; i++) flags[i] = Obj("flag" + i, i, 4);
         GameObject onStart = Obj("start"), noChild = Obj("noChild"), child = Obj("child", 0, 0, noChild.transform), numChild = Obj("numChild"),
             ani = Obj("ani"), onTarget = Obj("onTarget", -5, 0, box: 1), target = Obj("target", 5, 0, box: 1), checkers = Obj("checkers"),
-            checker = Obj("checker", 0, 0, checkers.transform, 1), onDestroy = Obj("onDestroy"), held = Obj("held"), gate = Obj("gate");
+            checker = Obj("checker", 0, 0, checkers.transform, 1), onDestroy = Obj("onDestroy"), held = Obj("held"), gate = Obj("gate"),
+            allGone = Obj("allGone"), gone = Obj("gone"), emptied = Obj("emptied"), box = Obj("box"), toy = Obj("toy", 0, 0, box.transform);
         Obj("a", 0, 0, numChild.transform); Obj("b", 0, 0, numChild.transform);
         var animator = Add<Animator>(ani);
         Chain(onStart, a => a.ActiveOnStart = true, (flags[0], Mode.ACTIVE));
@@ -58,19 +59,23 @@ public class ChainTests : SceneTest
         Chain(checkers, a => { a.useChecker = true; a.ActiveIfcheckerNoCollider = true; a.checkers = new[] { checker }; }, (flags[5], Mode.ACTIVE));
         Chain(onDestroy, a => a.ActiveOnDestroy = true, (flags[6], Mode.ACTIVE));
         Chain(held, a => { a.ActiveOnStart = true; a.checker = gate; }, (flags[7], Mode.ACTIVE));
-        Play(onStart, noChild, numChild, ani, onTarget, target, checkers, onDestroy, held);
+        Chain(allGone, a => { a.useChecker = true; a.ActiveIfcheckerDellAll = true; a.checkers = new[] { gone }; }, (flags[8], Mode.ACTIVE));
+        Chain(emptied, a => { a.useChecker = true; a.ActiveIfcheckerNoChild = true; a.checkers = new[] { box }; }, (flags[9], Mode.ACTIVE));
+        Play(onStart, noChild, numChild, ani, onTarget, target, checkers, onDestroy, held, allGone, gone, emptied, box);
         Step();
         Assert.True(flags[0].activeSelf);
-        Assert.False(flags[1].activeSelf || flags[2].activeSelf || flags[3].activeSelf || flags[4].activeSelf || flags[5].activeSelf);
+        for (int i = 1; i < flags.Length; i++) Assert.False(flags[i].activeSelf, "flag " + i);
         UnityEngine.Object.Destroy(child);
         UnityEngine.Object.Destroy(numChild.transform.GetChild(0).gameObject);
         animator.speed = 0;
         target.transform.position = new Vector3(-5, 0.5f, 0);
         checker.GetComponent<Collider2D>().enabled = false;
         UnityEngine.Object.Destroy(onDestroy);
+        UnityEngine.Object.Destroy(gone);
+        UnityEngine.Object.Destroy(toy);
         Step();
         Step();
-        for (int i = 1; i <= 6; i++) Assert.True(flags[i].activeSelf, "flag " + i);
+        foreach (int i in new[] { 1, 2, 3, 4, 5, 6, 8, 9 }) Assert.True(flags[i].activeSelf, "flag " + i);
         Assert.False(flags[7].activeSelf);
     }
 
