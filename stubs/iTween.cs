@@ -31,7 +31,7 @@ public class iTween : MonoBehaviour
     public static void MoveTo(GameObject target, Vector3 position, float time) => MoveTo(target, Hash("position", position, "time", time));
     public static void MoveFrom(GameObject target, Vector3 position, float time)
     {
-        iTween tween = Launch(target, Kind.Move, Hash("position", target.transform.position, "time", time));
+        Launch(target, Kind.Move, Hash("position", target.transform.position, "time", time));
         target.transform.position = position;
     }
     public static void RotateTo(GameObject target, Hashtable args) => Launch(target, Kind.Rotate, args);
@@ -50,7 +50,7 @@ public class iTween : MonoBehaviour
 
     static float Number(Hashtable args, string key, float fallback) => args.ContainsKey(key) ? Convert.ToSingle(args[key]) : fallback;
 
-    static iTween Launch(GameObject target, Kind kind, Hashtable args)
+    static void Launch(GameObject target, Kind kind, Hashtable args)
     {
         iTween tween = target.AddComponent<iTween>();
         tween.kind = kind;
@@ -60,7 +60,6 @@ public class iTween : MonoBehaviour
         tween.ease = args["easetype"] is EaseType e ? e : EaseType.easeOutExpo;
         tween.loop = args["looptype"] is LoopType l ? l : LoopType.none;
         tween.local = args["islocal"] is bool b && b;
-        return tween;
     }
 
     Vector3 Current
