@@ -20,6 +20,12 @@ public class DialogTests : SceneTest
         Assert.True(done());
     }
 
+    static void Escape()
+    {
+        EngineHost.Key(KeyCode.Escape);
+        Step();
+    }
+
     static GameObject Connection(bool connected)
     {
         GameObject ads = Obj("LoadAdsApp");
@@ -46,7 +52,7 @@ public class DialogTests : SceneTest
         }
         var packed = new MemoryStream();
         using (var z = new ZLibStream(packed, CompressionLevel.Optimal, true)) z.Write(raw.ToArray());
-        var png = new MemoryStream(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }.Length);
+        var png = new MemoryStream();
         png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
         void Chunk(string type, byte[] data)
         {
@@ -99,19 +105,16 @@ public class DialogTests : SceneTest
         Assert.True(MyAdsManager.BannerShown);
         foreach (GameObject closed in new[] { terms2, terms1, xml })
         {
-            EngineHost.Key(KeyCode.Escape);
-            Step();
+            Escape();
             Assert.False(closed.activeSelf);
             Assert.False(quit.activeSelf);
         }
-        EngineHost.Key(KeyCode.Escape);
-        Step();
+        Escape();
         Assert.True(quit.activeSelf);
         Assert.True(AudioListener.pause);
         Assert.Equal(0, Time.timeScale);
         Assert.False(MyAdsManager.BannerShown);
-        EngineHost.Key(KeyCode.Escape);
-        Step();
+        Escape();
         Assert.False(quit.activeSelf);
         Assert.False(AudioListener.pause);
         Assert.Equal(1, Time.timeScale);
@@ -135,8 +138,7 @@ public class DialogTests : SceneTest
         }
 
         Dialog(true);
-        EngineHost.Key(KeyCode.Escape);
-        Step();
+        Escape();
         Assert.Equal("rateButt bg1 frames no1 yes1 img1 img2".Split(' '), Shown());
         string id = parts[8].GetComponent<AppInAppAdsZoneB>().linkConnect;
         Assert.Contains(id, "abcd");
@@ -149,8 +151,7 @@ public class DialogTests : SceneTest
         Assert.Equal(1, Time.timeScale);
         Assert.False(AudioListener.pause);
         Assert.True(MyAdsManager.BannerShown);
-        EngineHost.Key(KeyCode.Escape);
-        Step();
+        Escape();
         Tap(1, 0);
         Assert.True(EngineHost.Quitted);
         Assert.Equal(1, Time.timeScale);
@@ -162,17 +163,14 @@ public class DialogTests : SceneTest
         GameObject ads = Connection(false);
         Play(ads);
         Dialog(false);
-        EngineHost.Key(KeyCode.Escape);
-        Step();
+        Escape();
         Assert.Equal("bg2 no2 yes2".Split(' '), Shown());
-        EngineHost.Key(KeyCode.Escape);
-        Step();
+        Escape();
         Assert.False(MyAdsManager.BannerShown);
 
         AppInAppGetter.SetLengthGameZoneB(0);
         ads.GetComponent<TestConnect>().Connected = true;
-        EngineHost.Key(KeyCode.Escape);
-        Step();
+        Escape();
         Assert.Equal("bg2 no2 yes2 img1 img2".Split(' '), Shown());
 
         GameObject addon = Obj("addon"), banner = Obj("banner");
@@ -182,8 +180,7 @@ public class DialogTests : SceneTest
         Step();
         Assert.True(AudioListener.pause);
         Assert.Equal(0, Time.timeScale);
-        EngineHost.Key(KeyCode.Escape);
-        Step();
+        Escape();
         Step();
         Assert.True(addon == null);
         Assert.False(AudioListener.pause);
@@ -286,8 +283,7 @@ public class DialogTests : SceneTest
         Step();
         Assert.Equal("s1", slider.GetComponent<SpriteRenderer>().sprite.name);
         string before = slides.GetComponent<SpriteRenderer>().sprite.name;
-        EngineHost.Key(KeyCode.Escape);
-        Step();
+        Escape();
         string after = slides.GetComponent<SpriteRenderer>().sprite.name;
         Assert.NotEqual(before, after);
         Assert.Equal("s0", slider.GetComponent<SpriteRenderer>().sprite.name);
