@@ -53,7 +53,7 @@ public class ChainTests : SceneTest
         var animator = Add<Animator>(ani);
         Chain(onStart, a => a.ActiveOnStart = true, (flags[0], Mode.ACTIVE));
         Chain(noChild, a => a.ActiveIfNoChild = true, (flags[1], Mode.ACTIVE));
-        Chain(numChild, a => { a.ActiveIfHaveNumChild = true; a.numChild = 1; }, (flags[2], Mode.ACTIVE));
+        Chain(numChild, a => { a.ActiveIfHaveNumChild = true; a.numChild = 1; a.usedelay = true; a.delayTime = 0.5f; a.soundOnAction = EngineHost.Clip("num", 2); }, (flags[2], Mode.ACTIVE));
         Chain(ani, a => a.ActiveIfAnimationZero = true, (flags[3], Mode.ACTIVE));
         Chain(onTarget, a => { a.ActiveIfOnTarget = true; a.target = target.GetComponent<Collider2D>(); }, (flags[4], Mode.ACTIVE));
         Chain(checkers, a => { a.useChecker = true; a.ActiveIfcheckerNoCollider = true; a.checkers = new[] { checker }; }, (flags[5], Mode.ACTIVE));
@@ -75,8 +75,11 @@ public class ChainTests : SceneTest
         UnityEngine.Object.Destroy(toy);
         Step();
         Step();
-        foreach (int i in new[] { 1, 2, 3, 4, 5, 6, 8, 9 }) Assert.True(flags[i].activeSelf, "flag " + i);
+        foreach (int i in new[] { 1, 3, 4, 5, 6, 8, 9 }) Assert.True(flags[i].activeSelf, "flag " + i);
         Assert.False(flags[7].activeSelf);
+        Step(1);
+        Assert.True(flags[2].activeSelf);
+        Assert.Equal(new[] { "num" }, Shots());
     }
 
     [Fact]

@@ -64,6 +64,9 @@ public class EffectTests : SceneTest
         Step(0.2f);
         Assert.Equal(1f, button.transform.localScale.x, 2);
         Assert.False(popup.activeSelf);
+        popup.SetActive(true);
+        Step(0.3f);
+        Assert.True(popup.activeSelf);
     }
 
     [Fact]

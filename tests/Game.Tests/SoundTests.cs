@@ -59,7 +59,7 @@ public class SoundTests : SceneTest
     [Fact]
     public void SoundAddOnsPlayTheirClipsAndAnimate()
     {
-        GameObject gm = Manager(), own = Obj("own"), good = Obj("good"), once1 = Obj("once1"), once2 = Obj("once2"), tap = Obj("tap", 0, 0, box: 1), click = Obj("click", 3, 0, box: 1), face = Obj("face");
+        GameObject gm = Manager(), own = Obj("own"), good = Obj("good"), once1 = Obj("once1"), once2 = Obj("once2"), tap = Obj("tap", 0, 0, box: 1), click = Obj("click", 3, 0, box: 1), face = Obj("face"), gone = Obj("gone");
         var ani = Add<Animator>(face);
         Add<SoundPlayAddon>(own, s => { s.delayTime = 0.5f; s.makeAnimation = true; s.ani2Control = ani; });
         own.GetComponent<AudioSource>().clip = Clip("own", 1);
@@ -68,7 +68,9 @@ public class SoundTests : SceneTest
         Add<SoundPlayAddon>(once2, s => { s.mode = SoundPlayAddon.PLAYMODE.BAD; s.play1Time = true; });
         Add<SoundPlayAddon>(tap, s => { s.playOnStart = false; s.playOnTouch = true; s.mode = SoundPlayAddon.PLAYMODE.GOOD; });
         Add<PlaySoundOnClick>(click, p => p.sound = Clip("click"));
-        Play(gm, own, good, once1, once2, tap, click);
+        Add<SoundPlayAddon>(gone, s => { s.playOnStart = false; s.playOnDel = true; s.mode = SoundPlayAddon.PLAYMODE.GOOD; });
+        Add<AutoDestroy>(gone, a => a.timeToDestroy = 2);
+        Play(gm, own, good, once1, once2, tap, click, gone);
         Step();
         Step();
         Assert.Equal(new[] { "good", "bad" }, Shots());
@@ -82,6 +84,9 @@ public class SoundTests : SceneTest
         Tap(0, 0);
         Tap(3, 0);
         Assert.Equal(new[] { "good", "click" }, Shots());
+        Step(1);
+        Assert.True(gone == null);
+        Assert.Equal(new[] { "good" }, Shots());
     }
 
     [Fact]

@@ -107,6 +107,9 @@ public class TapTests : SceneTest
         var item = Add<TouchItem>(lamp, t => { t.useNewPos = true; t.newPos = spot.transform; t.useNewScale = true; t.newScale = new Vector3(2, 2, 1); t.useNewRotation = true; t.newRotaion = new Vector3(0, 0, 90); t.useNewSprite = true; t.newSprite = Sprite("on"); });
         Add<TouchItem>(spot, t => { t.DelColWhenEnd = true; t.soundOnTouch = EngineHost.Clip("click", 1); });
         Play(lamp, spot);
+        Tap(2, 2);
+        Assert.Null(spot.GetComponent<Collider2D>());
+        Assert.Contains("click", Shots());
         Tap(0, 0);
         Assert.True(item.checkDone());
         Assert.Equal(new Vector3(2, 2, 0), lamp.transform.position);
@@ -115,7 +118,5 @@ public class TapTests : SceneTest
         lamp.GetComponent<SpriteRenderer>().sprite = Sprite("off");
         Tap(2, 2);
         Assert.Equal("off", SpriteOf(lamp));
-        Assert.Null(spot.GetComponent<Collider2D>());
-        Assert.Contains("click", Shots());
     }
 }

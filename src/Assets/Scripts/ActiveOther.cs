@@ -98,7 +98,7 @@ public class ActiveOther : MonoBehaviour {
             if (transform.childCount == numChild)
             {
                 Debug.Log(this.gameObject.name + "NUM ACTIVE");
-                ActiveIfNoChild = false;
+                ActiveIfHaveNumChild = false;
                 ActiveThing();
             }
         }

@@ -40,7 +40,7 @@ public class SoundPlayAddon : MonoBehaviour {
 
 	void OnDestroy(){
 		if (playOnDel) {
-			play();
+			doAction();
 		}
 	}
 
