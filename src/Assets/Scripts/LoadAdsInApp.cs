@@ -57,8 +57,10 @@ public class LoadAdsInApp : MonoBehaviour {
 			doc.XmlResolver = null;
 			doc.LoadXml(JsonData);
 
-			ParseDataServer (doc.ChildNodes[1].ChildNodes[0].InnerText, doc.ChildNodes[1].ChildNodes[1].InnerText);
-			ParseDataServerEnd (doc.ChildNodes[1].ChildNodes[0].InnerText, doc.ChildNodes[1].ChildNodes[1].InnerText);
+			string gifID1 = doc.ChildNodes[1].ChildNodes[0].InnerText;
+			string gifimg1 = doc.ChildNodes[1].ChildNodes[1].InnerText;
+			ParseDataServer (gifID1, gifimg1);
+			ParseDataServerEnd (gifID1, gifimg1);
 		}
 	}	
 	
