@@ -111,7 +111,7 @@ namespace UnityEngine
         internal bool awoken, started;
         public GameObject gameObject { get; internal set; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public Transform transform => gameObject.transform;
+        public Transform transform => destroyed ? throw new InvalidOperationException(GetType().Name + " has been destroyed") : gameObject.transform;
         public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public AudioSource audio => gameObject.audio;

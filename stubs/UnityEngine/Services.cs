@@ -89,7 +89,7 @@ namespace UnityEngine
         }
         static Task<byte[]> Fetch(string url)
         {
-            if (url.StartsWith("file://")) return File.ReadAllBytesAsync(new Uri(url).LocalPath);
+            if (url.StartsWith("file://")) return Task.Run(() => File.ReadAllBytes(new Uri(url).LocalPath));
             string proxy = Environment.GetEnvironmentVariable("http_proxy");
             var handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy), Proxy = string.IsNullOrEmpty(proxy) ? null : new WebProxy(proxy) };
             var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };

@@ -56,7 +56,7 @@ public class ChainTests : SceneTest
         Chain(numChild, a => { a.ActiveIfHaveNumChild = true; a.numChild = 1; a.usedelay = true; a.delayTime = 0.5f; a.soundOnAction = EngineHost.Clip("num", 2); }, (flags[2], Mode.ACTIVE));
         Chain(ani, a => a.ActiveIfAnimationZero = true, (flags[3], Mode.ACTIVE));
         Chain(onTarget, a => { a.ActiveIfOnTarget = true; a.target = target.GetComponent<Collider2D>(); }, (flags[4], Mode.ACTIVE));
-        Chain(checkers, a => { a.useChecker = true; a.ActiveIfcheckerNoCollider = true; a.checkers = new[] { checker }; }, (flags[5], Mode.ACTIVE));
+        Chain(checkers, a => { a.useChecker = true; a.ActiveIfcheckerNoCollider = true; a.checkers = new[] { checker }; a.usedelay = true; a.delayTime = 0.5f; a.soundOnAction = EngineHost.Clip("col", 2); }, (flags[5], Mode.ACTIVE));
         Chain(onDestroy, a => a.ActiveOnDestroy = true, (flags[6], Mode.ACTIVE));
         Chain(held, a => { a.ActiveOnStart = true; a.checker = gate; }, (flags[7], Mode.ACTIVE));
         Chain(allGone, a => { a.useChecker = true; a.ActiveIfcheckerDellAll = true; a.checkers = new[] { gone }; }, (flags[8], Mode.ACTIVE));
@@ -75,11 +75,11 @@ public class ChainTests : SceneTest
         UnityEngine.Object.Destroy(toy);
         Step();
         Step();
-        foreach (int i in new[] { 1, 3, 4, 5, 6, 8, 9 }) Assert.True(flags[i].activeSelf, "flag " + i);
+        foreach (int i in new[] { 1, 3, 4, 6, 8, 9 }) Assert.True(flags[i].activeSelf, "flag " + i);
         Assert.False(flags[7].activeSelf);
         Step(1);
-        Assert.True(flags[2].activeSelf);
-        Assert.Equal(new[] { "num" }, Shots());
+        Assert.True(flags[2].activeSelf && flags[5].activeSelf);
+        Assert.Equal(new[] { "col", "num" }, Shots());
     }
 
     [Fact]

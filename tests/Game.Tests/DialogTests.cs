@@ -34,11 +34,11 @@ public class DialogTests : SceneTest
     }
 
     /// <summary>A promotion server's answer in files: the XML, and a PNG of 2 x 2 tiles (red, green / blue, white).</summary>
-    static string Server()
+    static string Server(string ids = "a,b,c,d", string image = "tiles.png")
     {
         string dir = Directory.CreateTempSubdirectory().FullName, png = Path.Combine(dir, "tiles.png"), xml = Path.Combine(dir, "apps.xml");
         File.WriteAllBytes(png, Png(4, 4, (x, y) => y < 2 ? (x < 2 ? 0xFF0000FF : 0x00FF00FF) : (x < 2 ? 0x0000FFFF : 0xFFFFFFFF)));
-        File.WriteAllText(xml, $"<?xml version=\"1.0\"?><apps><ids>a,b,c,d</ids><image>{new Uri(png)}</image></apps>");
+        File.WriteAllText(xml, $"<?xml version=\"1.0\"?><apps><ids>{ids}</ids><image>{new Uri(Path.Combine(dir, image))}</image></apps>");
         return new Uri(xml).ToString();
     }
 
@@ -188,6 +188,20 @@ public class DialogTests : SceneTest
     }
 
     [Fact]
+    public void QuitDialogFallsBackWhenThePictureFailsAndHasFewGames()
+    {
+        GameObject ads = Connection(true);
+        Add<LoadAdsInApp_ZoneB>(ads, l => l.LinkServer = Server("a,b", "none.png"));
+        Play(ads);
+        Until(() => AppInAppGetter.LengthZoneB == 2 && AppInAppGetter.games_zoneB[0] != null);
+        Dialog(true);
+        for (int i = 0; i < 10; i++) { Escape(); Escape(); }
+        Escape();
+        Assert.Equal("bg2 no2 yes2 img1 img2".Split(' '), Shown());
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void QuitAndCloseButtons()
     {
         GameObject quit = Obj("quit", -3, 0, box: 1), exit = Obj("exit", 3, 0, box: 1), closer = Obj("closer", 0, 3, box: 1), popup = Obj("popup"), cont = Obj("cont", 0, -3, box: 1, parent: popup.transform);
@@ -248,12 +262,12 @@ public class DialogTests : SceneTest
     public void MenuPromotionCyclesTheTilesWhileConnected()
     {
         GameObject ads = Connection(true), first = Obj("first", -3, 0, box: 1), bg = Obj("bg"), end = Obj("end", 3, 0, box: 1);
+        AppInAppGetter.SetLengthGameZoneACEnd(0);
         Add<LoadAdsInApp>(ads, l => l.LinkServer = Server());
         Add<AppInAppAds>(first, a => { a.isFirst = true; a.renderBG = bg.GetComponent<SpriteRenderer>(); });
         Add<AppInAppAds>(end, a => a.renderBG = bg.GetComponent<SpriteRenderer>());
         Play(ads, bg, first, end);
         Until(() => AppInAppGetter.GetGame_ZoneAC()?.GetImage() != null && AppInAppGetter.games_zoneACEnd?[0]?.GetImage() != null);
-        EngineHost.Errors.Clear();
         Step(1);
         var shown = new[] { first, end }.Select(o => (o.GetComponent<AppInAppAds>().linkConnect, o.GetComponent<SpriteRenderer>().sprite.textureRect.x, o.GetComponent<SpriteRenderer>().sprite.textureRect.y)).ToArray();
         Assert.Equal(("c", 0f, 0f), shown[0]);
@@ -275,11 +289,12 @@ public class DialogTests : SceneTest
     [Fact]
     public void LinksOpenTheShownPicturesPage()
     {
-        GameObject more = Obj("more", -4, 0, box: 1), slides = Obj("slides", 0, 0, box: 1), slider = Obj("slider", 4, 0, box: 1);
+        GameObject more = Obj("more", -4, 0, box: 1), slides = Obj("slides", 0, 0, box: 1), slider = Obj("slider", 4, 0, box: 1), single = Obj("single");
         Add<OpenUrl>(more);
         Add<ImageSlides>(slides, s => { s.pics = Enumerable.Range(0, 5).Select(i => Sprite("p" + i)).ToArray(); s.url = Enumerable.Range(0, 5).Select(i => "u" + i).ToArray(); });
         Add<SliderScripts>(slider, s => { s.img = new[] { Sprite("s0"), Sprite("s1") }; s.link = new[] { "l0", "l1" }; });
-        Play(more, slides, slider);
+        Add<SliderScripts>(single, s => s.img = new[] { Sprite("s2") });
+        Play(more, slides, slider, single);
         Step();
         Assert.Equal("s1", slider.GetComponent<SpriteRenderer>().sprite.name);
         string before = slides.GetComponent<SpriteRenderer>().sprite.name;
@@ -287,6 +302,7 @@ public class DialogTests : SceneTest
         string after = slides.GetComponent<SpriteRenderer>().sprite.name;
         Assert.NotEqual(before, after);
         Assert.Equal("s0", slider.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("s2", single.GetComponent<SpriteRenderer>().sprite.name);
         Tap(-4, 0);
         Tap(0, 0);
         Tap(4, 0);

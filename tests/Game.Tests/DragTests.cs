@@ -8,9 +8,9 @@ public class DragTests : SceneTest
     [Fact]
     public void DraggedItemFollowsThePointerThenSlidesBackToItsStart()
     {
-        GameObject item = Obj("item", 0, 0, box: 1), hint = Obj("hint", 0, 1);
+        GameObject holder = Obj("holder", 1, 1), item = Obj("item", 0, 0, holder.transform, 1), hint = Obj("hint", 0, 1);
         Add<Drag>(item, d => { d.myHint = hint; d.changeSpriteOnDrag = true; d.newSprite = Sprite("held"); });
-        Play(item, hint);
+        Play(holder, hint);
         Step();
         Press(0, 0);
         Move(2, 1);
@@ -28,6 +28,10 @@ public class DragTests : SceneTest
         Assert.Equal("Default", Sr(item).sortingLayerName);
         Assert.Equal("item", Sr(item).sprite.name);
         Assert.True(hint.activeSelf);
+        Press(0, 0);
+        Move(2, 1);
+        item.GetComponent<Drag>().SelfD();
+        Assert.Equal(Vector3.zero, item.transform.position);
     }
 
     [Fact]
@@ -84,7 +88,7 @@ public class DragTests : SceneTest
     [Fact]
     public void ItemDroppedOnItsTargetSettlesThereWithItsRewards()
     {
-        Dropper(false);
+        Dropper(false).DelTarget = true;
         DragTo(0, 0, 3, 0, 4);
         Assert.Null(item.GetComponent<Drag>());
         Assert.Same(target.transform, item.transform.parent);
@@ -92,7 +96,8 @@ public class DragTests : SceneTest
         Assert.Empty(Shots());
         Step(0.3f);
         Assert.Contains("yay", Shots());
-        Assert.NotNull(GameObject.Find("stars(Clone)"));
+        Assert.Equal(new Vector3(4, 0, 0), GameObject.Find("stars(Clone)").transform.position);
+        Assert.Null(target.GetComponent<Collider2D>());
         Step(0.6f);
         Assert.Equal(new Vector3(4, 0, 0), item.transform.position);
         Assert.Equal("placed", Sr(item).sprite.name);
@@ -131,10 +136,10 @@ public class DragTests : SceneTest
     [Fact]
     public void ToolUsedOnItsTargetActsThenComesBack()
     {
-        GameObject target = Obj("target", 4, 0, box: 2), action = Obj("action", 4, 0), button = Obj("button", -4, 3, box: 1), tool = Obj("tool", 0, 0, box: 1);
+        GameObject target = Obj("target", 4, 0, box: 2), action = Obj("action", 4, 0, target.transform), button = Obj("button", -4, 3, box: 1), tool = Obj("tool", 0, 0, box: 1);
         button.tag = "ButtonItem";
         Add<Drag>(tool);
-        Add<DragNPlayObject>(tool, d => { d.target = target.GetComponent<Collider2D>(); d.onTargetAction = action; d.disableButtonsOnAction = true; d.time2enableBack = 2; });
+        Add<DragNPlayObject>(tool, d => { d.target = target.GetComponent<Collider2D>(); d.ActionIsChildOfTarget = true; d.disableButtonsOnAction = true; d.time2enableBack = 2; });
         Play(target, action, button, tool);
         Step();
         Assert.False(action.activeSelf);

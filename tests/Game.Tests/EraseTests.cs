@@ -109,6 +109,8 @@ public class EraseTests : SceneTest
         Assert.Equal(100, picture.GetComponent<ClearDust>().currentTex.width);
         Assert.Equal(0.002f, Pixel(picture, 90, 90).a, 4);
         Assert.Equal(red, Pixel(picture, 35, 35));
+        Step();
+        Assert.Equal(0.002f, Pixel(picture, 8, 62).a, 4);
         Texture2D painted = picture.GetComponent<SpriteRenderer>().sprite.texture;
         Sweep(pen, 0);
         Assert.True(picture == null);

@@ -28,7 +28,7 @@ public class HintTests : SceneTest
     [Fact]
     public void KillHintPointsAtTheNearestRemainingTarget()
     {
-        GameObject near = Obj("near", 2, 0), far = Obj("far", -4, 3), item = Obj("item", 0, 0, box: 1);
+        GameObject near = Obj("near", 2, 0), far = Obj("far", -4, 3, box: 1), item = Obj("item", 0, 0, box: 1);
         Add<Drag>(item);
         Add<ShowKillHints>(item, h => { h.targets = new() { far, near }; h.HintSample = EngineHost.Prefab("hint"); });
         Play(near, far, item);
@@ -47,6 +47,10 @@ public class HintTests : SceneTest
         item.transform.position = Vector3.zero;
         Step();
         Assert.False(hint.activeSelf);
+        item.transform.position = new Vector3(-4, 3, 0);
+        Step();
+        Step();
+        Assert.Null(item.GetComponent<ShowKillHints>());
     }
 
     [Fact]

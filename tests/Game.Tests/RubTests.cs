@@ -116,10 +116,10 @@ public class RubTests : SceneTest
     [Fact]
     public void MenuDragsGoBackToTheMenu()
     {
-        GameObject item = Obj("item", -3, -4, box: 1), button = Obj("button", 3, -4, box: 1), thing = Obj("thing", 3, -4, box: 1);
+        GameObject holder = Obj("holder", 1, 1), item = Obj("item", -3, -4, holder.transform, 1), button = Obj("button", 3, -4, box: 1), thing = Obj("thing", 3, -4, box: 1);
         var menu = Add<DragOnMenu>(item);
         Add<DragOnMenu2>(button, d => { d.thing = thing; d.destroyWhenEndMove = true; });
-        Play(item, button, thing);
+        Play(holder, button, thing);
         DragTo(-3, -4, 0, 0, 3);
         Assert.Equal(Vector3.zero, menu.getDropPotision());
         Step(0.05f);
@@ -139,5 +139,9 @@ public class RubTests : SceneTest
         Assert.False(thing.GetComponent<Collider2D>().enabled);
         Step(0.5f);
         Assert.Equal(new Vector3(3, -4, 0), thing.transform.position);
+        Press(-3, -4);
+        Move(0, 0);
+        menu.SelfD();
+        Assert.Equal(new Vector3(-3, -4, 0), item.transform.position);
     }
 }

@@ -116,6 +116,7 @@ public class ActiveOther : MonoBehaviour {
             {
                 if (checker_delAll())
                 {
+                    ActiveIfcheckerDellAll = false;
                     ActiveThing();
                 }
             }
@@ -123,6 +124,7 @@ public class ActiveOther : MonoBehaviour {
             {
                 if (checker_noCol())
                 {
+                    ActiveIfcheckerNoCollider = false;
                     ActiveThing();
                 }
             }
@@ -130,6 +132,7 @@ public class ActiveOther : MonoBehaviour {
             {
                 if (checker_noChild())
                 {
+                    ActiveIfcheckerNoChild = false;
                     ActiveThing();
                 }
             }

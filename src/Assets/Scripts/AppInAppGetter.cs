@@ -86,6 +86,9 @@ public class AppInAppGetter : MonoBehaviour {
 
 	public static GameInit GetGame_ZoneACEnd()
 	{
+		if (LengthZoneACEnd == 0)
+			return null;
+		
 		return games_zoneACEnd [0];
 	}
 	
@@ -116,16 +119,16 @@ public class AppInAppGetter : MonoBehaviour {
 		if (LengthZoneB == 0)
 			return null;
 		
-		indexGame_ZoneB = Random.Range (0, 4);
+		indexGame_ZoneB = Random.Range (0, Mathf.Min (4, LengthZoneB));
 		
 		checkForReapeat++;
 		if(checkForReapeat == 2)
 		{
 			checkForReapeat = 0;
 			
-			while(indexGame_ZoneB == prevZoneUsed)
+			while(indexGame_ZoneB == prevZoneUsed && LengthZoneB > 1)
 			{
-				indexGame_ZoneB = Random.Range (0, 3);
+				indexGame_ZoneB = Random.Range (0, Mathf.Min (3, LengthZoneB));
 			}
 		}
 		else

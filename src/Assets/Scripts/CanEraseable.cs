@@ -264,6 +264,7 @@ public abstract class CanEraseable : MonoBehaviour {
     private static Vector2 NearestPointStrict(Vector2 lineStart, Vector2 lineEnd, Vector2 point)
     {
         Vector2 fullLine = lineEnd - lineStart;
+        if (fullLine.sqrMagnitude == 0) return lineStart;
         Vector2 fullLineNormal = Normalize(fullLine);
         float projectLength = Vector2.Dot(point - lineStart, fullLineNormal) / Vector2.Dot(fullLineNormal, fullLineNormal);
         return lineStart + Mathf.Clamp(projectLength, 0.0f, fullLine.magnitude) * fullLineNormal;

@@ -22,7 +22,7 @@ public class DragOnMenu : MonoBehaviour {
 	}
 
 	public bool checkThingInAction(){
-		if (Vector3.Distance (transform.position, thingStartPosition) > 2f) {
+		if (Vector3.Distance (transform.localPosition, thingStartPosition) > 2f) {
 			return true;
 		}
 		return false;
@@ -53,7 +53,7 @@ public class DragOnMenu : MonoBehaviour {
 	public void SelfD(){
 		onMove = false;
 		onGoal = false;
-		transform.position = thingStartPosition;
+		transform.localPosition = thingStartPosition;
 	}
 
 	void OnMouseDown()

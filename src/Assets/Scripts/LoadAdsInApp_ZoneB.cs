@@ -77,7 +77,7 @@ public class LoadAdsInApp_ZoneB : MonoBehaviour {
 	
 	void setImage()
 	{
-		AppInAppGetter.PushGame_ZoneB(linkID, mSprites[indexGame]);
+		AppInAppGetter.PushGame_ZoneB(linkID, mSprites == null ? null : mSprites[indexGame]);
 				
 		indexGame ++;
 		if(indexGame < ListDatagame.Length)

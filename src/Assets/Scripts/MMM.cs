@@ -28,6 +28,10 @@ public class MMM : MonoBehaviour {
         {
             transform.position = startPoint.position;
         }
+        if (StartMode == STARTPOSTIONMODE.USEOFFSETPOS)
+        {
+            transform.position = startP + startOffsetPos;
+        }
         if (EndMode == STARTPOSTIONMODE.USEDIRECTPOS)
         {
             endP = endPoint.position;

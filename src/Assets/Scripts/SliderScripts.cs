@@ -25,7 +25,7 @@ public class SliderScripts : MonoBehaviour {
 	void makeNewLink(){
 		while(true){
 			int randomIndex = Random.Range (0, img.Length);
-			if (randomIndex != index){
+			if (randomIndex != index || img.Length == 1){
 				index = randomIndex;
 				break;
 			}

@@ -36,6 +36,7 @@ public class checkClearnDoneNNext : MonoBehaviour
         {
             return;
         }
+        isshow = true;
         myO.SetActive(true);
         iTween.MoveTo(myO, iTween.Hash("position", newPos,
    "time", 1,

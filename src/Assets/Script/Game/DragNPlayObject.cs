@@ -38,15 +38,15 @@ public class DragNPlayObject : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		if (ActionIsChildOfTarget) {
+			onTargetAction = target.transform.GetChild (0).gameObject;
+		}
 		if (onTargetAction != null) {
 			onTargetAction.SetActive (false);
 		}
 
 		drag = GetComponent<Drag> ();
 		sr = GetComponent<SpriteRenderer> ();
-		if (ActionIsChildOfTarget) {
-			onTargetAction = target.transform.GetChild (0).gameObject;
-		}
 	}
 
 	// Update is called once per frame

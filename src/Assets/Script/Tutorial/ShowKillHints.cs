@@ -145,7 +145,7 @@ public class ShowKillHints : MonoBehaviour
 	{
 		if (this.enabled==false)
 			return;
-		if (other.Equals (targetTemp)) {
+		if (other.transform.Equals (targetTemp)) {
 			canShow=false;
 			myHint.SetActive(false);
 			Destroy(this);

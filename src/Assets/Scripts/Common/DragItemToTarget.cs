@@ -44,6 +44,7 @@ public class DragItemToTarget : MonoBehaviour {
     Vector3 pos2Back;
 
     Vector3 onTargetPos;
+    Transform targetTransform;
 
     Drag drag;
 
@@ -213,6 +214,7 @@ public class DragItemToTarget : MonoBehaviour {
             
             
 
+            targetTransform = other.transform;
             gameObject.transform.parent = other.transform;
 
             if (SpriteChangeMode == SPRITECHANGEMODE.changeOnTriggerEnter)
@@ -330,7 +332,7 @@ public class DragItemToTarget : MonoBehaviour {
 
         if(winffect!=null)
         {
-            Instantiate(winffect, target.transform.position, Quaternion.identity);
+            Instantiate(winffect, targetTransform.position, Quaternion.identity);
         }
     }
 }

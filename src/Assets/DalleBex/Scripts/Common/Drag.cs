@@ -203,7 +203,7 @@ public class Drag : MonoBehaviour {
     {
         onMove=false;
         onGoal = false;
-        transform.position = thingStartPosition;
+        transform.localPosition = thingStartPosition;
     }
 
     //nếu mà mình click chuột vào nó, thì mình sẽ lưu lại điểm chuột
