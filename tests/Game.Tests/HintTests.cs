@@ -26,7 +26,7 @@ public class HintTests : SceneTest
     }
 
     [Fact]
-    public void KillHintPointsAtTheNearestRemainingTarget()
+    public void KillHintPointsAtTheNearestRemainingTargetAndGoesOnArrival()
     {
         GameObject near = Obj("near", 2, 0), far = Obj("far", -4, 3, box: 1), item = Obj("item", 0, 0, box: 1);
         Add<Drag>(item);
