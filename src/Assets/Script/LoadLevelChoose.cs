@@ -7,13 +7,12 @@ public class LoadLevelChoose : MonoBehaviour {
     public GameObject myHint;
 	// Use this for initialization
 	void Start () {
-        currentLevel = (PlayerPrefs.GetInt("Level"));
+        currentLevel = PlayerPrefs.GetInt("Level");
         if(myLevel == currentLevel)
         {
             Debug.Log("DKM");
-            GameObject Hind;
-            Hind = (GameObject)Instantiate(myHint, transform.position, Quaternion.identity);
-            Hind.transform.parent = transform;
+            GameObject hint = (GameObject)Instantiate(myHint, transform.position, Quaternion.identity);
+            hint.transform.parent = transform;
         }
         if(myLevel > currentLevel)
         {

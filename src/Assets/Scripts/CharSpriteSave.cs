@@ -47,8 +47,7 @@ public class CharSpriteSave : MonoBehaviour {
             myCurrentSprites = new List<Sprite>();
             for (int i = 0; i < mySpriteTargets.Count; i++)
             {
-                Sprite temp = mySpriteTargets[i].sprite;
-                myCurrentSprites.Add(temp);
+                myCurrentSprites.Add(mySpriteTargets[i].sprite);
             }
             if (myStores == null)
             {

@@ -54,14 +54,12 @@ public class ClearDust : CanEraseable
         {
             return;
         }
-        checkClearnDoneNNext temp;
-        temp = checker.GetComponent<checkClearnDoneNNext>();
+        checkClearnDoneNNext temp = checker.GetComponent<checkClearnDoneNNext>();
         if(temp !=null)
         {
             temp.OnShow();
         }
-        ClearnDustAddIn temp2;
-        temp2 = checker.GetComponent<ClearnDustAddIn>();
+        ClearnDustAddIn temp2 = checker.GetComponent<ClearnDustAddIn>();
         if(temp2 !=null)
         {
             if(!temp2.canDel())

@@ -88,11 +88,9 @@ public class DialogQuit : MonoBehaviour {
 			img1.SetActive(true);
 			img2.SetActive(true);
 			
-			AppInAppAdsZoneB temp = (AppInAppAdsZoneB)img1.GetComponent(typeof(AppInAppAdsZoneB));
-			temp.ShowAds();
+			img1.GetComponent<AppInAppAdsZoneB>().ShowAds();
 			
-			AppInAppAdsZoneB temp1 = (AppInAppAdsZoneB)img2.GetComponent(typeof(AppInAppAdsZoneB));
-			temp1.ShowAds();
+			img2.GetComponent<AppInAppAdsZoneB>().ShowAds();
 		}
 		else
 		{
@@ -111,13 +109,11 @@ public class DialogQuit : MonoBehaviour {
 			
 			if(img1.activeSelf)
 			{
-				AppInAppAdsZoneB temp = (AppInAppAdsZoneB)img1.GetComponent(typeof(AppInAppAdsZoneB));
-				temp.disableShit();
+				img1.GetComponent<AppInAppAdsZoneB>().disableShit();
 			}
 			if(img2.activeSelf)
 			{
-				AppInAppAdsZoneB temp1 = (AppInAppAdsZoneB)img2.GetComponent(typeof(AppInAppAdsZoneB));
-				temp1.disableShit();
+				img2.GetComponent<AppInAppAdsZoneB>().disableShit();
 			}
 			
 			img1.SetActive(false);

@@ -51,7 +51,7 @@ public class LoadAdsInApp : MonoBehaviour {
 		// check for errors
 		if (www.error == null)
 		{
-			JsonData = www.text.ToString();
+			JsonData = www.text;
 
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;

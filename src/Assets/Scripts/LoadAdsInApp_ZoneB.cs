@@ -50,7 +50,7 @@ public class LoadAdsInApp_ZoneB : MonoBehaviour {
 		// check for errors
 		if (www.error == null)
 		{
-			JsonData = www.text.ToString();
+			JsonData = www.text;
 
 			if(JsonData.Length < 1000)
 			  ParseDataServer (JsonData);

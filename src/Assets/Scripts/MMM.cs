@@ -23,7 +23,7 @@ public class MMM : MonoBehaviour {
     }
 	// Use this for initialization
 	void Awake () {
-        Vector3 startP = ((RectTransform)GetComponent<RectTransform>()).position;
+        Vector3 startP = GetComponent<RectTransform>().position;
         if (StartMode == STARTPOSTIONMODE.USEDIRECTPOS)
         {
             transform.position = startPoint.position;

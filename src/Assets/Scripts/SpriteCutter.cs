@@ -2,15 +2,11 @@ using UnityEngine;
 
 public class SpriteCutter{
 	public static Sprite Cut (Sprite input, float w, float h, Vector2 pivot){
-		Sprite output;
-		
 		Texture2D texture = input.texture;
 		Rect newSpriteDimensions = input.textureRect;
 		newSpriteDimensions.width *= w;
 		newSpriteDimensions.height *= h;
 
-		output = Sprite.Create(texture, newSpriteDimensions, pivot);
-		
-		return output;
+		return Sprite.Create(texture, newSpriteDimensions, pivot);
 	}
 }

@@ -33,8 +33,7 @@ public class SwipeMenu : MonoBehaviour
         foreach (Transform child in transform)
         {
             buttons.Add(child.gameObject);
-            float value;
-            value = child.transform.position.x;
+            float value = child.transform.position.x;
             if (i == 0)
             {
                 MinValue = value;

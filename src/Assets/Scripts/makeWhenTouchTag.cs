@@ -65,8 +65,7 @@ public class makeWhenTouchTag : MonoBehaviour
 
             if (Vector3.Distance(transform.position, PrePos) > Dis)
             {
-                GameObject tempObject;
-                tempObject = (GameObject)Instantiate(xaphongPrefab, transform.position, Quaternion.identity);
+                GameObject tempObject = (GameObject)Instantiate(xaphongPrefab, transform.position, Quaternion.identity);
                 if (audio != null)
                 {
                     if (!audio.isPlaying)
