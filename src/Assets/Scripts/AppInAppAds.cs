@@ -105,28 +105,28 @@ public class AppInAppAds : MonoBehaviour
 							
 				Texture2D tex = imgshow.texture;
 				
-				string[] temp1 = link.Split(new string[]{","},System.StringSplitOptions.None);
+				string[] ids = link.Split(new string[]{","},System.StringSplitOptions.None);
 				
 				// Split picture to 4 images
 				if(numberToshow == 1)
 				{
 					render.sprite = Sprite.Create (tex, new Rect(0, 0, tex.width/2, tex.height/2), new Vector2(0.5f, 0.5f));
-					linkConnect = temp1[2];
+					linkConnect = ids[2];
 				}
 				else if(numberToshow == 2)
 				{
 					render.sprite = Sprite.Create (tex, new Rect(tex.width/2, 0, tex.width/2, tex.height/2), new Vector2(0.5f, 0.5f));
-					linkConnect = temp1[3];
+					linkConnect = ids[3];
 				}
 				else if(numberToshow == 3)
 				{
 					render.sprite = Sprite.Create (tex, new Rect(0, tex.height/2, tex.width/2, tex.height/2), new Vector2(0.5f, 0.5f));
-					linkConnect = temp1[0];
+					linkConnect = ids[0];
 				}
 				else if(numberToshow == 4)
 				{
 					render.sprite = Sprite.Create (tex, new Rect(tex.width/2, tex.height/2, tex.width/2, tex.height/2), new Vector2(0.5f, 0.5f));
-					linkConnect = temp1[1];
+					linkConnect = ids[1];
 				}
 				
 				myColl.enabled = true;

@@ -124,7 +124,7 @@ public abstract class CanEraseable : MonoBehaviour {
             {
                 blitPixels2 = coverTex.GetPixels(intScanBounds_xMin, intScanBounds_yMin, intScanBounds_xSize, intScanBounds_ySize, 0);
             }
-            Color pne = new Color(0, 0, 0, 0.002f);
+            Color pixel = new Color(0, 0, 0, 0.002f);
             for (int j = 0; j < intScanBounds_ySize; j++)
             {
                 
@@ -151,7 +151,7 @@ public abstract class CanEraseable : MonoBehaviour {
                         }
                         else
                         {
-                            blitPixels[j * intScanBounds_xSize + i] = pne;
+                            blitPixels[j * intScanBounds_xSize + i] = pixel;
                         }
                     }
                     else if (canClear == true)
@@ -166,9 +166,9 @@ public abstract class CanEraseable : MonoBehaviour {
                         }
                         else
                         {
-                            pne = blitPixels[j * intScanBounds_xSize + i]; 
+                            pixel = blitPixels[j * intScanBounds_xSize + i]; 
                         }
-                        blitPixels[j * intScanBounds_xSize + i] = pne;
+                        blitPixels[j * intScanBounds_xSize + i] = pixel;
                     }
                     
                 }
@@ -191,12 +191,12 @@ public abstract class CanEraseable : MonoBehaviour {
     }
     public void clearEraseTex()
     {
-        Color pne = new Color(1, 1, 1, 0.002f);
+        Color pixel = new Color(1, 1, 1, 0.002f);
         for (int j = 0; j < eraseTex.height; j++)
         {
             for (int i = 0; i < eraseTex.width; i++)
             {
-                eraseTex.SetPixel(i, j, pne);
+                eraseTex.SetPixel(i, j, pixel);
             }
         }
         eraseTex.Apply();
@@ -205,12 +205,12 @@ public abstract class CanEraseable : MonoBehaviour {
     {
         int c = 0;
         int a = 0;
-        int wyp = eraseTex.width/10; int hup = eraseTex.height/10;
+        int stepX = eraseTex.width/10; int stepY = eraseTex.height/10;
         isClear = true;
 
-        for (int i = 0; i < eraseTex.width; i+= wyp)
+        for (int i = 0; i < eraseTex.width; i+= stepX)
         {
-            for (int j = 0; j < eraseTex.height; j+=hup)
+            for (int j = 0; j < eraseTex.height; j+=stepY)
             {
                 a++;
                 if(eraseTex.GetPixel(i, j).a > 0.02f)
@@ -230,11 +230,11 @@ public abstract class CanEraseable : MonoBehaviour {
     }
     public bool checkFill()
     {
-        int wyp = eraseTex.width / 10; int hup = eraseTex.height / 10;
+        int stepX = eraseTex.width / 10; int stepY = eraseTex.height / 10;
         isFill = true;
-        for (int i = 0; i < eraseTex.width; i += wyp)
+        for (int i = 0; i < eraseTex.width; i += stepX)
         {
-            for (int j = 0; j < eraseTex.height; j += hup)
+            for (int j = 0; j < eraseTex.height; j += stepY)
             {
                 if(coverTex.GetPixel(i, j).a > 0.02f)
                 if(eraseTex.GetPixel(i, j)!= coverTex.GetPixel(i, j))

@@ -49,12 +49,12 @@ public class DestroyWhenTouchTag : MonoBehaviour {
             {
                 if (Vector3.Distance(pos, prePos) > 0.1f)
                 {
-                    UpdateMi();
+                    UpdateAlpha();
                 }
             }
             else
             {
-                UpdateMi();
+                UpdateAlpha();
             }
             prePos = pos;
         }
@@ -78,7 +78,7 @@ public class DestroyWhenTouchTag : MonoBehaviour {
             }
         }
     }
-    void UpdateMi()
+    void UpdateAlpha()
     {
         if(audio != null && !audio.isPlaying)
         {

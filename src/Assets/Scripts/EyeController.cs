@@ -9,9 +9,9 @@ public class EyeController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        Vector3 Ma = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Ma.z = 0;
-        Vector3 Dir = Ma - center;
+        Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        mousePos.z = 0;
+        Vector3 Dir = mousePos - center;
         Dir = Dir / Dir.magnitude;
         Dir = Dir * 0.03f;
         transform.localPosition = center + Dir;

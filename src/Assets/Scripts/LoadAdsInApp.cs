@@ -6,7 +6,7 @@ public class LoadAdsInApp : MonoBehaviour {
 
 	// link to Server
 	public string LinkServer;	
-	string JsonData;	
+	string XmlData;	
 	float TimeRequest;
 	float timeRun;
 	bool Requested;	
@@ -51,11 +51,11 @@ public class LoadAdsInApp : MonoBehaviour {
 		// check for errors
 		if (www.error == null)
 		{
-			JsonData = www.text;
+			XmlData = www.text;
 
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
-			doc.LoadXml(JsonData);
+			doc.LoadXml(XmlData);
 
 			string gifID1 = doc.ChildNodes[1].ChildNodes[0].InnerText;
 			string gifimg1 = doc.ChildNodes[1].ChildNodes[1].InnerText;

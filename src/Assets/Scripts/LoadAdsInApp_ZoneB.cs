@@ -6,7 +6,7 @@ public class LoadAdsInApp_ZoneB : MonoBehaviour {
 	
 	// link to Server
 	public string LinkServer;	
-	string JsonData;	
+	string XmlData;	
 	float TimeRequest;
 	float timeRun;
 	bool Requested;
@@ -50,10 +50,10 @@ public class LoadAdsInApp_ZoneB : MonoBehaviour {
 		// check for errors
 		if (www.error == null)
 		{
-			JsonData = www.text;
+			XmlData = www.text;
 
-			if(JsonData.Length < 1000)
-			  ParseDataServer (JsonData);
+			if(XmlData.Length < 1000)
+			  ParseDataServer (XmlData);
 		} 
 	}	
 	
@@ -93,22 +93,22 @@ public class LoadAdsInApp_ZoneB : MonoBehaviour {
 
 		doc.LoadXml(data);
 
-		string temp1 = doc.ChildNodes[1].ChildNodes[0].InnerText;
+		string ids = doc.ChildNodes[1].ChildNodes[0].InnerText;
 		
-		ListDatagame = temp1.Split (new char[]{','});
+		ListDatagame = ids.Split (new char[]{','});
 		
 		AppInAppGetter.SetLengthGameZoneB (ListDatagame.Length);		
 		
 		ParseDataGame (doc.ChildNodes[1].ChildNodes[1].InnerText);
 	}
 
-	public void ParseDataGame(string aaa)
+	public void ParseDataGame(string imageLink)
 	{
 		linkID = ListDatagame[indexGame];
 		
-		if (aaa != "NONE") 
+		if (imageLink != "NONE") 
 		{
-			WWW image = new WWW (aaa);
+			WWW image = new WWW (imageLink);
 			
 			StartCoroutine(WaitForGetImage(image));
 		}

@@ -44,11 +44,11 @@ public class ShowKillHints : MonoBehaviour
 		targets=targets.OrderBy(p=>Mathf.Abs(Vector3.Distance(p.transform.position,transform.position))).ToList();
 
 
-		Invoke("en",delayShow);
+		Invoke("EnableRun",delayShow);
 
 	}
 
-	void en(){
+	void EnableRun(){
 		canRun=true;
 	}
 

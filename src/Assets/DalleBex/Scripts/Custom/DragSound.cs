@@ -19,11 +19,11 @@ public class DragSound : MonoBehaviour {
         isReady = false;
         startPos = transform.localPosition;
         drag = GetComponent<Drag>();
-        Invoke("YO", delayStart);
+        Invoke("GetReady", delayStart);
        
 	}
 
-    void YO ()
+    void GetReady ()
     {
         isReady = true;
     }
